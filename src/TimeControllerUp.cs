@@ -17,8 +17,8 @@ public class TimeControllerUp : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// A minute is carried when seconds reach 59, so the display shows 0 instead of 59.
-		if (secondsRemaining == 59 && !isMinuite) {
+		// A minute is carried when seconds reach 60, so the display runs 0 : 59, then 1 : 0.
+		if (secondsRemaining == 60 && !isMinuite) {
 			isMinuite = true;
 			secondsRemaining = 0;
 			minuites = minuites+ 1;

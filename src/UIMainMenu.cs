@@ -31,8 +31,7 @@ public class UIMainMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// GetKey fires every frame while Escape is held, so the ad call repeats.
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			AdsManager.showHeyzapIntrestitial ();
 			gamePanel.SetActive (false);
 			exitPanel.SetActive (true);

@@ -205,6 +205,7 @@ namespace UnityEngine {
 		public static float horizontal;
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static bool mouseWasHeld;
+		static readonly HashSet<KeyCode> keysWereHeld = new HashSet<KeyCode>();
 
 		public static int touchCount {
 			get { return touches.Length; }
@@ -230,8 +231,8 @@ namespace UnityEngine {
 			return button == 0 && !mouseHeld && mouseWasHeld;
 		}
 
-		public static bool GetKey(KeyCode key) {
-			return keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) {
+			return keys.Contains(key) && !keysWereHeld.Contains(key);
 		}
 
 		internal static void EndFrame() {
@@ -239,6 +240,8 @@ namespace UnityEngine {
 			mouseHeld = false;
 			touches = new Touch[0];
 			horizontal = 0;
+			keysWereHeld.Clear();
+			keysWereHeld.UnionWith(keys);
 			keys.Clear();
 		}
 	}
