@@ -57,6 +57,15 @@ public class JobTests {
 		Run("click OnPlayClick", "click OnLevelClick " + n, "click OnNextClick");
 	}
 
+	void SoundButtonFlipsMusicAndItsImage() {
+		Run("click OnSoundClick");
+		Assert.Equal(1, PlayerPrefs.GetInt("MusicValue"));
+		Assert.False(On("soundImg"));
+		Run("click OnSoundClick");
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicValue"));
+		Assert.True(On("soundImg"));
+	}
+
 	[Fact]
 	public void SplashLoadsNetworksThenTheMenuAfterThreeSeconds() {
 		Game.Start("Android");
@@ -84,12 +93,7 @@ public class JobTests {
 	[Fact]
 	public void MenuSoundButtonFlipsMusicAndItsImage() {
 		Menu();
-		Run("click OnSoundClick");
-		Assert.Equal(1, PlayerPrefs.GetInt("MusicValue"));
-		Assert.False(On("soundImg"));
-		Run("click OnSoundClick");
-		Assert.Equal(0, PlayerPrefs.GetInt("MusicValue"));
-		Assert.True(On("soundImg"));
+		SoundButtonFlipsMusicAndItsImage();
 	}
 
 	[Fact]
@@ -275,12 +279,7 @@ public class JobTests {
 	[Fact]
 	public void LevelSoundButtonFlipsMusicAndItsImage() {
 		Level(1);
-		Run("click OnSoundClick");
-		Assert.Equal(1, PlayerPrefs.GetInt("MusicValue"));
-		Assert.False(On("soundImg"));
-		Run("click OnSoundClick");
-		Assert.Equal(0, PlayerPrefs.GetInt("MusicValue"));
-		Assert.True(On("soundImg"));
+		SoundButtonFlipsMusicAndItsImage();
 	}
 
 	[Fact]

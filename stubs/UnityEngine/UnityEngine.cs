@@ -93,7 +93,7 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public Ray ScreenPointToRay(Vector3 position) {
-			return new Ray(position, new Vector3(0, 0, 1));
+			return new Ray();
 		}
 	}
 
@@ -106,12 +106,6 @@ namespace UnityEngine {
 	}
 
 	public struct Ray {
-		public Vector3 origin, direction;
-
-		public Ray(Vector3 origin, Vector3 direction) {
-			this.origin = origin;
-			this.direction = direction;
-		}
 	}
 
 	public struct RaycastHit {
