@@ -69,8 +69,12 @@ namespace UnityEngine {
 		/// is printed and the frame goes on.
 		/// </summary>
 		public static void Call(object target, string name, params object[] args) {
-			MethodInfo m = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Method(target, name);
 			if (m != null) Call(target, m, args);
+		}
+
+		static MethodInfo Method(object target, string name) {
+			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		}
 
 		static void Call(object target, MethodInfo m, params object[] args) {
@@ -112,8 +116,7 @@ namespace UnityEngine {
 		}
 
 		internal static void InvokeRepeating(MonoBehaviour owner, string name, float time, float rate) {
-			MethodInfo m = owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			timers.Add(new Timer { owner = owner, method = m, due = now + time, rate = rate });
+			timers.Add(new Timer { owner = owner, method = Method(owner, name), due = now + time, rate = rate });
 		}
 
 		// Runs a coroutine to its next yield: WaitForSeconds waits on game time, anything else a frame.
