@@ -92,7 +92,6 @@ public static class Game {
 			new GameObject("UISplashScreen").AddComponent<UISplashScreen>();
 		} else if (scene == "UIMainMenu") {
 			GameObject o = new GameObject("UIMainMenu");
-			o.AddComponent<AudioSource>();
 			UIMainMenu menu = o.AddComponent<UIMainMenu>();
 			menu.gamePanel = Add("gamePanel", null, true);
 			menu.soundImg = Add("soundImg", menu.gamePanel, true);

@@ -13,12 +13,9 @@ public class UIMainMenu : MonoBehaviour {
 			PlayerPrefs.SetInt("GameScore",500);
 		}
 		Time.timeScale = 1;
-		// MusicValue 1 means sound off: audio is paused only while nothing plays, and 0 resumes
-		// it.
+		// MusicValue 1 means sound off: audio is paused, and 0 resumes it.
 		if (PlayerPrefs.GetInt ("MusicValue") == 1) {
-			if(!(audio.isPlaying)){
-				AudioListener.pause = true;
-			}
+			AudioListener.pause = true;
 
 		}
 		else{
@@ -55,14 +52,16 @@ public class UIMainMenu : MonoBehaviour {
         Application.LoadLevel ("UIMainMenu");
     }
 	/// <summary>
-	/// Flips MusicValue between 0 and 1; other values are left unchanged.
+	/// Flips MusicValue between 0 and 1, and sound with it; other values are left unchanged.
 	/// </summary>
 	public void OnSoundClick(){
 		if (PlayerPrefs.GetInt ("MusicValue") == 1) {
 			PlayerPrefs.SetInt ("MusicValue", 0);
+			AudioListener.pause = false;
 			soundImg.gameObject.SetActive (true);
         } else if (PlayerPrefs.GetInt ("MusicValue") == 0) {
 			PlayerPrefs.SetInt ("MusicValue", 1);
+			AudioListener.pause = true;
 			soundImg.gameObject.SetActive (false);
         }
     }

@@ -220,12 +220,14 @@ public class UINController : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("MusicValue") == 1) {
             Debug.Log ("ON");
 			PlayerPrefs.SetInt ("MusicValue", 0);
+			AudioListener.pause = false;
 
         }
 		else if(PlayerPrefs.GetInt ("MusicValue") == 0){
             Debug.Log("OFF");
             Debug.Log("Music value == 0, then 1");
 			PlayerPrefs.SetInt ("MusicValue", 1);
+			AudioListener.pause = true;
 
         }
 	}

@@ -61,9 +61,11 @@ public class JobTests {
 		Run("click OnSoundClick");
 		Assert.Equal(1, PlayerPrefs.GetInt("MusicValue"));
 		Assert.False(On("soundImg"));
+		Assert.True(AudioListener.pause);
 		Run("click OnSoundClick");
 		Assert.Equal(0, PlayerPrefs.GetInt("MusicValue"));
 		Assert.True(On("soundImg"));
+		Assert.False(AudioListener.pause);
 	}
 
 	[Fact]

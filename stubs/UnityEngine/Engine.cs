@@ -135,10 +135,6 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
 
-		public AudioSource audio {
-			get { return GetComponent<AudioSource>(); }
-		}
-
 		public void StartCoroutine(IEnumerator routine) {
 			Engine.StartCoroutine(this, routine);
 		}

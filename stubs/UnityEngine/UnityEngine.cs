@@ -97,10 +97,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class AudioSource : Behaviour {
-		public bool isPlaying;
-	}
-
 	public static class AudioListener {
 		public static bool pause;
 	}
