@@ -19,9 +19,9 @@ public class TimeControllerDown : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		isInokeRepeating = false;
-		// The second counter is checked for exactly 0, so it rolls over to 59 and takes one minute
-		// away.
-		if (secondsRemaining == 0 && minuites != 0) {
+		// Below 0 the second counter rolls over to 59 and takes one minute away, so each minute
+		// shows :0 for its full second.
+		if (secondsRemaining < 0 && minuites != 0) {
 			minuites--;
 			secondsRemaining = 59;
 

@@ -170,14 +170,14 @@ public class JobTests {
 		Assert.False(On("StatementPanel"));
 		Assert.True(new[] { "timerText", "timeController", "RaceBtn", "BrakeBtn", "Steering" }.All(On));
 		Run("wait 1.1");
-		Assert.Equal("0 : 58", TextOf("timerText"));
+		Assert.Equal("0 : 59", TextOf("timerText"));
 	}
 
 	[Fact]
 	public void CountdownToZeroFailsTheLevelAndStopsTime() {
 		Level(1);
 		Run("click PanelCrossDown", "wait 30.1");
-		Assert.Equal("0 : 29", TextOf("timerText"));
+		Assert.Equal("0 : 30", TextOf("timerText"));
 		Run("wait 31");
 		Assert.Equal("0 : 0", TextOf("timerText"));
 		Assert.False(On("timerText"));
@@ -205,12 +205,12 @@ public class JobTests {
 		Assert.True(On("gamePaused"));
 		Assert.False(On("gamePlay"));
 		Assert.Equal("500", TextOf("pausedScoreText"));
-		Assert.Equal("0 : 57", TextOf("timerText"));
+		Assert.Equal("0 : 58", TextOf("timerText"));
 		Run("click OnResumeClick", "wait 1");
 		Assert.False(On("gamePaused"));
 		Assert.True(On("gamePlay"));
 		Assert.True(Find("Canvas").GetComponent<Canvas>().enabled);
-		Assert.Equal("0 : 56", TextOf("timerText"));
+		Assert.Equal("0 : 57", TextOf("timerText"));
 	}
 
 	[Fact]
