@@ -122,6 +122,8 @@ public class SteeringController : MonoBehaviour
                         OnDown(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 
                     }
+                    else if (!Input.GetMouseButton(0))
+                        OnUp();
                 if (Input.GetMouseButton(0))
                 {
                     OnDrag(new Vector2(Input.mousePosition.x, Input.mousePosition.y));

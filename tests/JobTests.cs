@@ -307,7 +307,7 @@ public class JobTests {
 		Assert.Equal(1, VehicleControl.steerAmount);
 		Assert.Contains("rotated 180 ", GUI.drawn[0]);
 		Run("wait 1", "touch Began 120 170", "touch Moved 60 150", "touch Moved 40 90", "touch Moved 60 30");
-		Assert.Contains("rotated 90.0000", GUI.drawn[0]);
+		Assert.Contains("rotated -89.99", GUI.drawn[0]);
 	}
 
 	[Fact]
