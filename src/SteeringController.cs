@@ -1,5 +1,4 @@
 using System;
-using System.Security.AccessControl;
 using UnityEngine;
 using Object = System.Object;
 
@@ -89,7 +88,6 @@ public class SteeringController : MonoBehaviour
     void Update()
     {
 
-        float chker = getRotation();
         // The steer value is published before input is read, so the vehicle sees last frame's
         // rotation.
         VehicleControl.steerAmount = getRotation();
