@@ -50,16 +50,12 @@ public class SteeringController : MonoBehaviour
     //scale x depending
     private float getX(float valX)
     {
-        float posX;
-        posX = valX / 800.0f;
-        return posX * Screen.width;
+        return valX / 800.0f * Screen.width;
     }
     //scale y depending
     private float getY(float valY)
     {
-        float posY;
-        posY = valY / 500.0f;
-        return posY * Screen.height;
+        return valY / 500.0f * Screen.height;
     }
 
     private void Pause(bool val)
